@@ -30,7 +30,10 @@ namespace DatabaseManagerSQLite
             string connectionString = string.Empty;
             if (connectionSettings != null)
             {
-                string settings = string.Format("Data Source={0};Version=3; Username={1};Password={2};", connectionSettings.DatabasePath, connectionSettings.UserName, connectionSettings.Password );
+                // The Password key is written only for a non-empty password, as SQLite takes any
+                // Password key as a request to encrypt the database.
+                string password = string.IsNullOrEmpty(connectionSettings.Password) ? string.Empty : string.Format("Password={0};", connectionSettings.Password);
+                string settings = string.Format("Data Source={0};Version=3; Username={1};{2}", connectionSettings.DatabasePath, connectionSettings.UserName, password);
                 // A null Pooling formats as nothing, giving "Pooling=;" in the string. The current
                 // culture affects how the value is formatted.
                 connectionString = string.Format(CultureInfo.CurrentCulture, "{0}Pooling={1}; UseUTF16Encoding=True;", settings, connectionSettings.Pooling);
