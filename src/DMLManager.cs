@@ -68,8 +68,11 @@ namespace DatabaseManagerSQLite
             finally
             {
                 // The command is detached so it does not keep a reference to the shared
-                // connection. On a null command this line throws inside the finally.
-                command.Connection = null;
+                // connection. A null command is left alone.
+                if (command != null)
+                {
+                    command.Connection = null;
+                }
                 _autoResetEvent.Set();
             }
             return result;
