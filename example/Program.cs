@@ -39,7 +39,6 @@ DMLManagerProxy.InitializeDMLManager(settings);
 Console.WriteLine("4. DMLManagerProxy: " + DMLManagerProxy.Instance.ExecuteScalar(new SQLiteCommand("SELECT NAME FROM CAMERA WHERE ID = 1")));
 
 string backupPath = Path.Combine(folder, "camera.bak");
-File.Delete(backupPath);
 var backupManager = BackupRestoreFactory.Instance.CreateBackupManager();
 backupManager.BackupCompleted += (sender, e) => Console.WriteLine("5. Backup completed: " + e.BackupFileFullName);
 backupManager.ErrorOccurred += (sender, e) => Console.WriteLine("5. Backup error: " + e.ErrorMessage);

@@ -76,9 +76,9 @@ namespace DatabaseManagerSQLite
             }
             catch (Exception)
             {
-                // Errors are written to the console and then swallowed, so the caller cannot tell
-                // a failed script from one that succeeded.
+                // Errors are written to the console and then passed on to the caller.
                 Console.WriteLine("Error");
+                throw;
             }
         }
     }

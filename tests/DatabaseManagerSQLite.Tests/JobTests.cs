@@ -57,6 +57,8 @@ namespace DatabaseManagerSQLite.Tests
             {
                 Assert.Equal("a,b", dmlManager.ExecuteScalar(new SQLiteCommand("SELECT GROUP_CONCAT(NAME) FROM (SELECT NAME FROM T ORDER BY ID)")));
             }
+            File.WriteAllText(script, "CREATE TABL U (ID INTEGER);");
+            Assert.Throws<SQLiteException>(() => factory.CreateDDLManager().ExecuteScript(settings, script));
         }
 
         [Fact]
@@ -131,8 +133,15 @@ namespace DatabaseManagerSQLite.Tests
                 Assert.Equal(new byte[] { 1, 2, 3 }, dmlManager.ExecuteScalar(new SQLiteCommand("SELECT SERIALIZED_CAMERA FROM CAMERAS")));
             }
             backupManager.Backup(settings, path, new byte[] { 4 });
-            Assert.Equal("Backup operation can not be completed", error);
-            error = null;
+            Assert.Null(error);
+            string dbPath = Path.Combine(_folder, "x.db");
+            backupManager.Backup(settings, dbPath, new byte[] { 5 });
+            Assert.Equal(dbPath, completed);
+            Assert.Null(error);
+            using (var dmlManager = factory.CreateDMLManager(factory.CreateConnectionSettings("user", null, dbPath)))
+            {
+                Assert.Equal(new byte[] { 5 }, dmlManager.ExecuteScalar(new SQLiteCommand("SELECT SERIALIZED_CAMERA FROM CAMERAS")));
+            }
             backupManager.Backup(null, Path.Combine(_folder, "y.bak"), new byte[] { 4 });
             Assert.Equal("Backup operation can not be completed", error);
         }

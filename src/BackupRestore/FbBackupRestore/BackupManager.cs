@@ -110,7 +110,7 @@ namespace DatabaseManagerSQLite.BackupRestore.FbBackupRestore
             {
                 // The database is built under the same name with a .db extension and copied
                 // afterwards. For "C:\b\cams.bak" that is "C:\b\cams.db". If the target already
-                // ends in .db, both paths are the same file.
+                // ends in .db, both paths are the same file and nothing is copied.
                 string tempPath = Path.ChangeExtension(completeFilePath, ".db");
 
                 // CreateFile makes an empty file and replaces any file already at tempPath.
@@ -137,10 +137,12 @@ namespace DatabaseManagerSQLite.BackupRestore.FbBackupRestore
                 }
 
                 var eventArgs = new BackupCompletedEventArgs(completeFilePath);
-                // File.Copy without overwrite throws if completeFilePath already exists, and the
-                // catch then reports an error.
-                File.Copy(tempPath, completeFilePath);
-                File.Delete(tempPath);
+                // A file already at completeFilePath is replaced.
+                if (tempPath != completeFilePath)
+                {
+                    File.Copy(tempPath, completeFilePath, true);
+                    File.Delete(tempPath);
+                }
                 // Completion is raised only after the copy and the delete have both succeeded.
                 RaiseBackupCompletedEvent(eventArgs);
             }
