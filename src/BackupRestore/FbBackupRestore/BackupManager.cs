@@ -143,7 +143,7 @@ namespace DatabaseManagerSQLite.BackupRestore.FbBackupRestore
                     File.Copy(tempPath, completeFilePath, true);
                     File.Delete(tempPath);
                 }
-                // Completion is raised only after the copy and the delete have both succeeded.
+                // Completion is raised only after any copy and delete have both succeeded.
                 RaiseBackupCompletedEvent(eventArgs);
             }
             catch (Exception)
