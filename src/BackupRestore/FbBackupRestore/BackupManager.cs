@@ -55,7 +55,7 @@ namespace DatabaseManagerSQLite.BackupRestore.FbBackupRestore
             }
         }
 
-        public event EventHandler<ErrorOccurredEventArgs> _errorOccurred;
+        private event EventHandler<ErrorOccurredEventArgs> _errorOccurred;
         /// <summary>
         /// This wraps the backing delegate with locked accessors, as BackupCompleted does.
         /// </summary>
