@@ -115,7 +115,7 @@ namespace DatabaseManagerSQLite.BackupRestore.FbBackupRestore
 
                 // CreateFile makes an empty file and replaces any file already at tempPath.
                 SQLiteConnection.CreateFile(tempPath);
-                using (var connection = new System.Data.SQLite.SQLiteConnection(string.Format("Data Source={0};Version=3;", tempPath)))
+                using (var connection = new SQLiteConnection(string.Format("Data Source={0};Version=3;", tempPath)))
                 {
                     connection.Open();
                     // The file is always new, so the table is created without a check that it
