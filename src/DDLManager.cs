@@ -9,7 +9,7 @@ namespace DatabaseManagerSQLite
     internal class DDLManager : IDDLManager
     {
         /// <summary>
-        /// Starts signalled. Set is called after each create, but nothing shown ever waits on it.
+        /// Starts signalled. Set is called after each create, but nothing here waits on it.
         /// </summary>
         private readonly AutoResetEvent _autoResetEvent = new AutoResetEvent(true);
 
